@@ -1,0 +1,149 @@
+namespace selrotra
+{
+    using ixnotia.Util;
+    using Newtonsoft.Json.Linq;
+    using System;
+    using System.Collections.Generic;
+    using System.Data;
+    using System.IO;
+    using System.Linq;
+    using System.Text;
+
+    public static class CsvHelper
+    {
+        public static bool Datable2Csv(DataTable dataTable1, string strCsvFileName, JObject jsnCaptionConf, Action<int, int> actProg, bool bUseCaption = true, int nMaxLines = 0)
+        {
+            try
+            {
+                StreamWriter writer = new StreamWriter(strCsvFileName, false, Encoding.UTF8);
+                List<string> values = new List<string>();
+                List<string> list2 = new List<string>();
+                foreach (DataColumn column in dataTable1.Columns)
+                {
+                    values.Add(column.ColumnName);
+                    if (jsnCaptionConf != null)
+                    {
+                        list2.Add(jsnCaptionConf.GetStringValue(column.ColumnName, ""));
+                    }
+                    else
+                    {
+                        list2.Add(column.Caption);
+                    }
+                }
+                if (bUseCaption.IsTrue())
+                {
+                    writer.WriteLine(string.Join(",", list2));
+                }
+                else
+                {
+                    writer.WriteLine(string.Join(",", values));
+                }
+                if (nMaxLines == 0)
+                {
+                    nMaxLines = dataTable1.Rows.Count;
+                }
+                int num = Math.Min(dataTable1.Rows.Count, nMaxLines);
+                for (int i = 0; i < dataTable1.Rows.Count; i++)
+                {
+                    if (i >= nMaxLines)
+                    {
+                        break;
+                    }
+                    actProg(i, num);
+                    string str = "";
+                    for (int j = 0; j < dataTable1.Columns.Count; j++)
+                    {
+                        if (j > 0)
+                        {
+                            str = str + ",";
+                        }
+                        str = str + dataTable1.Rows[i][j].ToString();
+                    }
+                    writer.WriteLine(str);
+                }
+                writer.Close();
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        public static DataTable Csv2DateTable(string strCsvFileName, bool bHasTblHead = false, int nMaxLines = 0)
+        {
+            DataTable dt = new DataTable();
+            if (nMaxLines == 0)
+            {
+                nMaxLines = 0x7fffffff;
+            }
+            StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false);
+            int num = -1;
+            reader.Peek();
+            while (reader.Peek() > 0)
+            {
+                num++;
+                string[] strArray = reader.ReadLine().CutBy(",");
+                if (num == 0)
+                {
+                    if (bHasTblHead)
+                    {
+                        dt = DataTableCreateHelper.CreateDataTable(strArray.ToList<string>());
+                        continue;
+                    }
+                    dt = DataTableCreateHelper.CreateDataTable(strArray.Length, null);
+                }
+                if (num < nMaxLines)
+                {
+                    DataRow row = dt.NewRow();
+                    for (int i = 0; i < strArray.Length; i++)
+                    {
+                        row[i] = strArray[i];
+                    }
+                    dt.Rows.Add(row);
+                    continue;
+                }
+                break;
+            }
+            return dt;
+        }
+
+        public static DataTable Csv2DateTableEx(string strCsvFileName, bool bHasTblHead, int nMaxLines, DataTable dataTable1)
+        {
+            if (nMaxLines == 0)
+            {
+                nMaxLines = 0x7fffffff;
+            }
+            DataTable table = dataTable1;
+            StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false);
+            int num = -1;
+            reader.Peek();
+            while (reader.Peek() > 0)
+            {
+                num++;
+                string[] strArray = reader.ReadLine().CutBy(",");
+                if ((num != 0) || !bHasTblHead)
+                {
+                    if (num >= nMaxLines)
+                    {
+                        break;
+                    }
+                    DataRow row = dataTable1.NewRow();
+                    for (int i = 0; i < strArray.Length; i++)
+                    {
+                        row[i] = strArray[i];
+                    }
+                    dataTable1.Rows.Add(row);
+                }
+            }
+            return table;
+        }
+
+        public static List<string> GetFirstLineData(string strCsvFileName)
+        {
+            StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false);
+            reader.Peek();
+            return reader.ReadLine().CutBy(",").ToList<string>();
+        }
+    }
+}
