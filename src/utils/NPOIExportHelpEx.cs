@@ -153,7 +153,7 @@ namespace selrotra
                     IRow row3 = sheet.CreateRow(nStartRow);
                     for (int k = 0; k < showFieldList.Count; k++)
                     {
-                        object obj2 = dtTable.Rows[j][k];
+                        object obj2 = dtTable.Rows[j][showFieldList[k]];
                         if (obj2 == null)
                         {
                             obj2 = "";

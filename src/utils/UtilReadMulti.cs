@@ -33,7 +33,7 @@ namespace selrotra
                 switch (ExtTypeHelper.GetExtType(strFileName))
                 {
                     case EExtType.EXTTYPE_CSV:
-                        this._ReadCsvFile(strFileName, false, 0);
+                        this._ReadCsvFile(strFileName, this.CrossPageData.bHasHeadLine, this.CrossPageData.nMaxLines);
                         break;
 
                     case EExtType.EXTTYPE_XLS:

@@ -1,0 +1,11 @@
+namespace ixnotia.Util
+{
+    using System;
+
+    public class ThrowFieldObject : Exception
+    {
+        public ThrowFieldObject(string strMessage) : base(strMessage)
+        {
+        }
+    }
+}
