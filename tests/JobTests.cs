@@ -84,8 +84,9 @@ namespace selrotra.Tests
         public void GridExport_WritesVisibleCaptionedColumns_AndAddsXlsxToOtherNames()
         {
             string strFile = this._File("grid.csv");
+            this._goodsList[1].Name = "pear, \"green\"";
             Assert.True(ExportHelperEx.ExportData(this._formHost, strFile, this._goodsList, new List<string> { "Name", "Count" }, new JObject { ["Name"] = "名称" }, false));
-            Assert.Equal(new[] { "名称,Count", "apple,3", "pear,7" }, File.ReadAllLines(strFile));
+            Assert.Equal(new[] { "名称,Count", "apple,3", "\"pear, \"\"green\"\"\",7" }, File.ReadAllLines(strFile));
             Assert.True(ExportHelperEx.ExportData(this._formHost, this._File("grid.dat"), this._goodsList, new List<string>(), null, false));
             Assert.Equal(new[] { "Name", "Count", "Note" }, _ReadSheet(this._File("grid.dat.xlsx"))[0]);
         }
@@ -100,6 +101,10 @@ namespace selrotra.Tests
             Assert.Equal(1, nProgCount);
             CsvHelper.Datable2Csv(_GoodsTable(), strFile, null, (i, n) => { }, false);
             Assert.Equal(new[] { "Name,Count", "apple,3", "pear,7" }, File.ReadAllLines(strFile));
+            DataTable dt = _GoodsTable();
+            dt.Rows.Add("fig, \"dried\"\nnew", "1");
+            CsvHelper.Datable2Csv(dt, strFile, null, (i, n) => { }, false);
+            Assert.Equal(dt.Rows[2].ItemArray, CsvHelper.Csv2DateTable(strFile, true).Rows[2].ItemArray);
         }
 
         [Fact]
@@ -111,6 +116,7 @@ namespace selrotra.Tests
             Assert.Equal(new[] { "Name", "Count" }, dt.Columns.Cast<DataColumn>().Select(x => x.ColumnName));
             Assert.Equal(new object[] { "apple", "" }, dt.Rows[0].ItemArray);
             Assert.Equal(2, dt.Rows.Count);
+            File.AppendAllLines(strFile, new[] { "fig,1" });
             dt = CsvHelper.Csv2DateTable(strFile, false, 2);
             Assert.Equal(new object[] { "Name", "Count" }, dt.Rows[0].ItemArray);
             Assert.Equal(2, dt.Rows.Count);
@@ -124,6 +130,7 @@ namespace selrotra.Tests
             NPOIExportHelpEx.ExportDataByDataTable(this._File("t.XLSX"), _GoodsTable(), new List<string> { "Count" });
             File.WriteAllText(this._File("t.txt"), "Name,Count");
             Assert.Equal(new[] { "Name", "Count" }, ExcelHelper.GetFirstLineData(this._File("t.csv")));
+            Assert.True(CsvHelper.Datable2Csv(_GoodsTable(), this._File("t.csv"), null, (i, n) => { }, true));
             Assert.Equal(new[] { "Name", "Count" }, ExcelHelper.GetFirstLineData(this._File("t.xls")));
             Assert.Equal(new[] { "Count" }, ExcelHelper.GetFirstLineData(this._File("t.XLSX")));
             Assert.Empty(ExcelHelper.GetFirstLineData(this._File("t.txt")));
@@ -149,6 +156,8 @@ namespace selrotra.Tests
             Assert.True(readMulti.ReadAllFile());
             Assert.Equal(new[] { "apple", "apple", "pear", "apple", "pear", "plum" },
                 readMulti.CrossPageData.OutDataTable.Rows.Cast<DataRow>().Select(x => x[0]));
+            File.AppendAllLines(this._File("a.csv"), new[] { "fig,1" });
+            File.AppendAllLines(this._File("d.txt"), new[] { "kiwi;3" });
         }
 
         [Fact]
@@ -169,6 +178,10 @@ namespace selrotra.Tests
             ISheet sheet = Workbook_Extensions_Utility.GetSheetEx(strFile);
             Assert.Equal("数据", sheet.SheetName);
             Assert.Equal(1, sheet.GetRealRowCount());
+            sheet.SetAutoSizeColumnEx();
+            sheet.CreateRow(0).CreateCell(1);
+            sheet.CreateRow(3);
+            sheet.SetAutoSizeColumnEx();
             Assert.Equal(new object[] { 2.5, "a", true, "A2*2", null }, sheet.GetRow(1).Cells.Select(x => x.GetValueEx()));
             Assert.Equal(new short[] { 0, 1, 2, 0x31 }, new[] { DataFormatFactory.GetGeneralDataFormat(), DataFormatFactory.GetIntDataFormat(), DataFormatFactory.GetDecimalDataFormat(), DataFormatFactory.GetTextDataFormat() });
         }

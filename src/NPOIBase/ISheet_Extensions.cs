@@ -73,7 +73,7 @@ namespace selrotra
                 ISheet sheet2 = sheet1;
                 IRow row = sheet1.GetRow(0);
                 int rowCount = sheet2.GetRealRowCount();
-                int lastCellNum = row.LastCellNum;
+                int lastCellNum = row?.LastCellNum ?? 0;
                 if (rowCount > 10)
                 {
                     rowCount = 10;
@@ -84,7 +84,7 @@ namespace selrotra
                     for (int j = 0; j < rowCount; j++)
                     {
                         IRow row2 = sheet1.GetRow(j);
-                        if (row2.GetCell(i) != null)
+                        if (row2?.GetCell(i) != null)
                         {
                             ICell cell = row2.GetCell(i);
                             int length = Encoding.UTF8.GetBytes(cell.ToString()).Length;

@@ -32,11 +32,11 @@ namespace selrotra
                 }
                 if (bUseCaption.IsTrue())
                 {
-                    writer.WriteLine(string.Join(",", list2));
+                    writer.WriteLine(string.Join(",", list2.Select(_ToCsvField)));
                 }
                 else
                 {
-                    writer.WriteLine(string.Join(",", values));
+                    writer.WriteLine(string.Join(",", values.Select(_ToCsvField)));
                 }
                 if (nMaxLines == 0)
                 {
@@ -57,7 +57,7 @@ namespace selrotra
                         {
                             str = str + ",";
                         }
-                        str = str + dataTable1.Rows[i][j].ToString();
+                        str = str + _ToCsvField(dataTable1.Rows[i][j].ToString());
                     }
                     writer.WriteLine(str);
                 }
@@ -77,33 +77,35 @@ namespace selrotra
             {
                 nMaxLines = 0x7fffffff;
             }
-            StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false);
-            int num = -1;
-            reader.Peek();
-            while (reader.Peek() > 0)
+            using (StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false))
             {
-                num++;
-                string[] strArray = reader.ReadLine().CutBy(",");
-                if (num == 0)
+                int num = -1;
+                reader.Peek();
+                while (reader.Peek() > 0)
                 {
-                    if (bHasTblHead)
+                    num++;
+                    string[] strArray = _ReadCsvLine(reader);
+                    if (num == 0)
                     {
-                        dt = DataTableCreateHelper.CreateDataTable(strArray.ToList<string>());
+                        if (bHasTblHead)
+                        {
+                            dt = DataTableCreateHelper.CreateDataTable(strArray.ToList<string>());
+                            continue;
+                        }
+                        dt = DataTableCreateHelper.CreateDataTable(strArray.Length, null);
+                    }
+                    if (num < nMaxLines)
+                    {
+                        DataRow row = dt.NewRow();
+                        for (int i = 0; i < strArray.Length; i++)
+                        {
+                            row[i] = strArray[i];
+                        }
+                        dt.Rows.Add(row);
                         continue;
                     }
-                    dt = DataTableCreateHelper.CreateDataTable(strArray.Length, null);
+                    break;
                 }
-                if (num < nMaxLines)
-                {
-                    DataRow row = dt.NewRow();
-                    for (int i = 0; i < strArray.Length; i++)
-                    {
-                        row[i] = strArray[i];
-                    }
-                    dt.Rows.Add(row);
-                    continue;
-                }
-                break;
             }
             return dt;
         }
@@ -115,25 +117,27 @@ namespace selrotra
                 nMaxLines = 0x7fffffff;
             }
             DataTable table = dataTable1;
-            StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false);
-            int num = -1;
-            reader.Peek();
-            while (reader.Peek() > 0)
+            using (StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false))
             {
-                num++;
-                string[] strArray = reader.ReadLine().CutBy(",");
-                if ((num != 0) || !bHasTblHead)
+                int num = -1;
+                reader.Peek();
+                while (reader.Peek() > 0)
                 {
-                    if (num >= nMaxLines)
+                    num++;
+                    string[] strArray = _ReadCsvLine(reader);
+                    if ((num != 0) || !bHasTblHead)
                     {
-                        break;
+                        if (num >= nMaxLines)
+                        {
+                            break;
+                        }
+                        DataRow row = dataTable1.NewRow();
+                        for (int i = 0; i < strArray.Length; i++)
+                        {
+                            row[i] = strArray[i];
+                        }
+                        dataTable1.Rows.Add(row);
                     }
-                    DataRow row = dataTable1.NewRow();
-                    for (int i = 0; i < strArray.Length; i++)
-                    {
-                        row[i] = strArray[i];
-                    }
-                    dataTable1.Rows.Add(row);
                 }
             }
             return table;
@@ -141,9 +145,60 @@ namespace selrotra
 
         public static List<string> GetFirstLineData(string strCsvFileName)
         {
-            StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false);
-            reader.Peek();
-            return reader.ReadLine().CutBy(",").ToList<string>();
+            using (StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false))
+            {
+                reader.Peek();
+                return _ReadCsvLine(reader).ToList<string>();
+            }
+        }
+
+        private static string _ToCsvField(string strValue)
+        {
+            if (strValue.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+            {
+                return strValue;
+            }
+            return "\"" + strValue.Replace("\"", "\"\"") + "\"";
+        }
+
+        private static string[] _ReadCsvLine(StreamReader reader)
+        {
+            List<string> list = new List<string>();
+            StringBuilder sbField = new StringBuilder();
+            string strLine = reader.ReadLine();
+            bool bQuoted = false;
+            for (int i = 0; i <= strLine.Length; i++)
+            {
+                if (bQuoted && (i == strLine.Length) && (reader.Peek() >= 0))
+                {
+                    sbField.Append('\n');
+                    strLine = reader.ReadLine();
+                    i = -1;
+                }
+                else if ((i == strLine.Length) || (!bQuoted && (strLine[i] == ',')))
+                {
+                    list.Add(sbField.ToString());
+                    sbField.Clear();
+                }
+                else if (bQuoted && (strLine[i] == '"'))
+                {
+                    bQuoted = (i + 1 < strLine.Length) && (strLine[i + 1] == '"');
+                    if (bQuoted)
+                    {
+                        sbField.Append('"');
+                        i++;
+                    }
+                }
+                else if ((strLine[i] == '"') && (sbField.Length == 0) && ((i == 0) || (strLine[i - 1] == ',')))
+                {
+                    bQuoted = true;
+                }
+                else
+                {
+                    sbField.Append(strLine[i]);
+                }
+            }
+            return list.ToArray();
         }
     }
 }

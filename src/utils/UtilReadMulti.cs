@@ -70,26 +70,28 @@ namespace selrotra
             {
                 nMaxLines = 0x7fffffff;
             }
-            StreamReader reader = new StreamReader(strFileName, Encoding.UTF8, false);
-            int num2 = -1;
-            reader.Peek();
-            while (reader.Peek() > 0)
+            using (StreamReader reader = new StreamReader(strFileName, Encoding.UTF8, false))
             {
-                num2++;
-                string[] strArray = (from x in reader.ReadLine().CutBy(this.CrossPageData.sSEP)
-                                     select x).ToArray<string>();
-                if ((num2 != 0) || !this.CrossPageData.bHasHeadLine.IsTrue())
+                int num2 = -1;
+                reader.Peek();
+                while (reader.Peek() > 0)
                 {
-                    if (num2 >= nMaxLines)
+                    num2++;
+                    string[] strArray = (from x in reader.ReadLine().CutBy(this.CrossPageData.sSEP)
+                                         select x).ToArray<string>();
+                    if ((num2 != 0) || !this.CrossPageData.bHasHeadLine.IsTrue())
                     {
-                        break;
+                        if (num2 >= nMaxLines)
+                        {
+                            break;
+                        }
+                        DataRow row = this.CrossPageData.OutDataTable.NewRow();
+                        for (int i = 0; i < strArray.Length; i++)
+                        {
+                            row[i] = strArray[i];
+                        }
+                        this.CrossPageData.OutDataTable.Rows.Add(row);
                     }
-                    DataRow row = this.CrossPageData.OutDataTable.NewRow();
-                    for (int i = 0; i < strArray.Length; i++)
-                    {
-                        row[i] = strArray[i];
-                    }
-                    this.CrossPageData.OutDataTable.Rows.Add(row);
                 }
             }
         }

@@ -85,9 +85,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
         }
 
-        private void _ExportToText(string strFileName, string strSep)
+        private void _ExportToText(string strFileName, string strSep, Func<string, string> funcField)
         {
-            File.WriteAllLines(strFileName, this._GetVisibleLines().Select(x => string.Join(strSep, x)));
+            File.WriteAllLines(strFileName, this._GetVisibleLines().Select(x => string.Join(strSep, x.Select(funcField))));
         }
 
         public void ExportToXlsx(string strFileName)
@@ -102,12 +102,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public void ExportToCsv(string strFileName)
         {
-            this._ExportToText(strFileName, ",");
+            this._ExportToText(strFileName, ",", x => (x.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0) ? x : ("\"" + x.Replace("\"", "\"\"") + "\""));
         }
 
         public void ExportToText(string strFileName)
         {
-            this._ExportToText(strFileName, "\t");
+            this._ExportToText(strFileName, "\t", x => x);
         }
     }
 }
