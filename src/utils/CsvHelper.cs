@@ -189,7 +189,7 @@ namespace selrotra
                         i++;
                     }
                 }
-                else if ((strLine[i] == '"') && (sbField.Length == 0) && ((i == 0) || (strLine[i - 1] == ',')))
+                else if ((strLine[i] == '"') && ((i == 0) || (strLine[i - 1] == ',')))
                 {
                     bQuoted = true;
                 }
