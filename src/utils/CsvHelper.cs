@@ -75,7 +75,7 @@ namespace selrotra
             DataTable dt = new DataTable();
             if (nMaxLines == 0)
             {
-                nMaxLines = 0x7fffffff;
+                nMaxLines = int.MaxValue;
             }
             using (StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false))
             {
@@ -114,7 +114,7 @@ namespace selrotra
         {
             if (nMaxLines == 0)
             {
-                nMaxLines = 0x7fffffff;
+                nMaxLines = int.MaxValue;
             }
             DataTable table = dataTable1;
             using (StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false))

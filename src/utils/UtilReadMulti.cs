@@ -68,7 +68,7 @@ namespace selrotra
             int nMaxLines = this.CrossPageData.nMaxLines;
             if (this.CrossPageData.nMaxLines == 0)
             {
-                nMaxLines = 0x7fffffff;
+                nMaxLines = int.MaxValue;
             }
             using (StreamReader reader = new StreamReader(strFileName, Encoding.UTF8, false))
             {
