@@ -70,9 +70,8 @@ namespace selrotra
         {
             if ((sheet1.LastRowNum != 0) || (sheet1.GetRow(0) != null))
             {
-                ISheet sheet2 = sheet1;
                 IRow row = sheet1.GetRow(0);
-                int rowCount = sheet2.GetRealRowCount();
+                int rowCount = sheet1.GetRealRowCount();
                 int lastCellNum = row?.LastCellNum ?? 0;
                 if (rowCount > 10)
                 {

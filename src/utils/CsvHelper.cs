@@ -80,7 +80,6 @@ namespace selrotra
             using (StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false))
             {
                 int num = -1;
-                reader.Peek();
                 while (reader.Peek() > 0)
                 {
                     num++;
@@ -89,7 +88,7 @@ namespace selrotra
                     {
                         if (bHasTblHead)
                         {
-                            dt = DataTableCreateHelper.CreateDataTable(strArray.ToList<string>());
+                            dt = DataTableCreateHelper.CreateDataTable(strArray.ToList());
                             continue;
                         }
                         dt = DataTableCreateHelper.CreateDataTable(strArray.Length, null);
@@ -116,11 +115,9 @@ namespace selrotra
             {
                 nMaxLines = int.MaxValue;
             }
-            DataTable table = dataTable1;
             using (StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false))
             {
                 int num = -1;
-                reader.Peek();
                 while (reader.Peek() > 0)
                 {
                     num++;
@@ -140,15 +137,14 @@ namespace selrotra
                     }
                 }
             }
-            return table;
+            return dataTable1;
         }
 
         public static List<string> GetFirstLineData(string strCsvFileName)
         {
             using (StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false))
             {
-                reader.Peek();
-                return _ReadCsvLine(reader).ToList<string>();
+                return _ReadCsvLine(reader).ToList();
             }
         }
 

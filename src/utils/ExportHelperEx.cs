@@ -40,8 +40,7 @@ namespace selrotra
                     {
                         foreach (GridColumn column in view.Columns)
                         {
-                            string fieldName = column.FieldName;
-                            column.Caption = jsnCaptions.GetStringValue(column.FieldName, fieldName);
+                            column.Caption = jsnCaptions.GetStringValue(column.FieldName, column.FieldName);
                         }
                     }
                 }

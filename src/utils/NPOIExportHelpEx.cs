@@ -61,7 +61,6 @@ namespace selrotra
                     nStartRow = 1;
                 }
                 Type type = typeof(T);
-                type.GetProperties();
                 ICellStyle style2 = workbook.GetDataCellStyle();
                 for (int j = 0; j < dataList.Count; j++)
                 {
@@ -111,7 +110,6 @@ namespace selrotra
 
         public static bool ExportDataByDataTable(string strSaveName, DataTable dtTable, List<string> showFieldList, string strSheetName = "数据", JObject jsnCaptions = null, Action<int, int> actProg = null, Action<string> actLog = null)
         {
-            bool flag = true;
             try
             {
                 IWorkbook workbook = WorkbookHelper.CreateWorkBook(ExtTypeHelper.GetExtType(strSaveName));
@@ -181,13 +179,11 @@ namespace selrotra
             }
             catch (OutOfMemoryException exception)
             {
-                flag = false;
                 ReleaseInfo.TracePrint(exception);
                 throw new ThrowFieldObject("内存溢出，导出失败。您可以偿试导出csv样式!");
             }
             catch (Exception exception2)
             {
-                flag = false;
                 ReleaseInfo.TracePrint(exception2);
                 throw new ThrowFieldObject("导出失败!");
             }

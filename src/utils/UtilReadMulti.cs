@@ -73,12 +73,10 @@ namespace selrotra
             using (StreamReader reader = new StreamReader(strFileName, Encoding.UTF8, false))
             {
                 int num2 = -1;
-                reader.Peek();
                 while (reader.Peek() > 0)
                 {
                     num2++;
-                    string[] strArray = (from x in reader.ReadLine().CutBy(this.CrossPageData.sSEP)
-                                         select x).ToArray<string>();
+                    string[] strArray = reader.ReadLine().CutBy(this.CrossPageData.sSEP);
                     if ((num2 != 0) || !this.CrossPageData.bHasHeadLine.IsTrue())
                     {
                         if (num2 >= nMaxLines)
@@ -127,13 +125,11 @@ namespace selrotra
                     if (row2 != null)
                     {
                         DataRow row3 = this.CrossPageData.OutDataTable.NewRow();
-                        int num4 = -1;
                         for (int k = 0; k < Math.Min(row2.LastCellNum, this.CrossPageData.OutDataTable.Columns.Count); k++)
                         {
-                            num4++;
                             ICell cell2 = row2.GetCell(k);
                             cell2?.SetCellType(CellType.String);
-                            row3[num4] = cell2?.StringCellValue ?? "";
+                            row3[k] = cell2?.StringCellValue ?? "";
                         }
                         this.CrossPageData.OutDataTable.Rows.Add(row3);
                         num2++;
