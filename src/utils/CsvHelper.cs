@@ -79,12 +79,12 @@ namespace selrotra
             }
             using (StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false))
             {
-                int num = -1;
+                int nLine = -1;
                 while (reader.Peek() > 0)
                 {
-                    num++;
+                    nLine++;
                     string[] strArray = _ReadCsvLine(reader);
-                    if (num == 0)
+                    if (nLine == 0)
                     {
                         if (bHasTblHead)
                         {
@@ -93,7 +93,7 @@ namespace selrotra
                         }
                         dt = DataTableCreateHelper.CreateDataTable(strArray.Length, null);
                     }
-                    if (num < nMaxLines)
+                    if (nLine < nMaxLines)
                     {
                         DataRow row = dt.NewRow();
                         for (int i = 0; i < strArray.Length; i++)
@@ -117,14 +117,14 @@ namespace selrotra
             }
             using (StreamReader reader = new StreamReader(strCsvFileName, Encoding.UTF8, false))
             {
-                int num = -1;
+                int nLine = -1;
                 while (reader.Peek() > 0)
                 {
-                    num++;
+                    nLine++;
                     string[] strArray = _ReadCsvLine(reader);
-                    if ((num != 0) || !bHasTblHead)
+                    if ((nLine != 0) || !bHasTblHead)
                     {
-                        if (num >= nMaxLines)
+                        if (nLine >= nMaxLines)
                         {
                             break;
                         }

@@ -38,9 +38,9 @@ namespace selrotra
                     string propertyName = showFieldList[i];
                     if (PropertyHelper.GetPropertyByFieldName<T>(propertyName) == null)
                     {
-                        string text1 = "字段名" + propertyName + "不存在!";
-                        DebugInfo.WriteRed(text1);
-                        throw new ThrowFieldObject(text1);
+                        string strMessage = "字段名" + propertyName + "不存在!";
+                        DebugInfo.WriteRed(strMessage);
+                        throw new ThrowFieldObject(strMessage);
                     }
                     string str = "";
                     if ((jsnCaptions != null) && jsnCaptions.ExistAttr(propertyName).IsTrue())
@@ -68,14 +68,14 @@ namespace selrotra
                     IRow row3 = sheet.CreateRow(nStartRow);
                     for (int k = 0; k < showFieldList.Count; k++)
                     {
-                        object obj2 = type.GetProperty(showFieldList[k]).GetValue(dataList[j], null);
-                        if (obj2 == null)
+                        object objValue = type.GetProperty(showFieldList[k]).GetValue(dataList[j], null);
+                        if (objValue == null)
                         {
-                            obj2 = "";
+                            objValue = "";
                         }
                         ICell cell2 = row3.CreateCell(k);
                         cell2.CellStyle = style2;
-                        cell2.SetCellValue(obj2.ToString());
+                        cell2.SetCellValue(objValue.ToString());
                     }
                     nStartRow++;
                 }
@@ -151,14 +151,14 @@ namespace selrotra
                     IRow row3 = sheet.CreateRow(nStartRow);
                     for (int k = 0; k < showFieldList.Count; k++)
                     {
-                        object obj2 = dtTable.Rows[j][showFieldList[k]];
-                        if (obj2 == null)
+                        object objValue = dtTable.Rows[j][showFieldList[k]];
+                        if (objValue == null)
                         {
-                            obj2 = "";
+                            objValue = "";
                         }
                         ICell cell2 = row3.CreateCell(k);
                         cell2.CellStyle = style2;
-                        cell2.SetCellValue(obj2.ToString());
+                        cell2.SetCellValue(objValue.ToString());
                     }
                     if (j == 20)
                     {

@@ -72,14 +72,14 @@ namespace selrotra
             }
             using (StreamReader reader = new StreamReader(strFileName, Encoding.UTF8, false))
             {
-                int num2 = -1;
+                int nLine = -1;
                 while (reader.Peek() > 0)
                 {
-                    num2++;
+                    nLine++;
                     string[] strArray = reader.ReadLine().CutBy(this.CrossPageData.sSEP);
-                    if ((num2 != 0) || !this.CrossPageData.bHasHeadLine.IsTrue())
+                    if ((nLine != 0) || !this.CrossPageData.bHasHeadLine.IsTrue())
                     {
-                        if (num2 >= nMaxLines)
+                        if (nLine >= nMaxLines)
                         {
                             break;
                         }
@@ -99,7 +99,7 @@ namespace selrotra
             try
             {
                 ISheet sheetAt = WorkbookHelper.OpenWorkBook(strFileName).GetSheetAt(0);
-                int num;
+                int nStartRow;
                 if (this.CrossPageData.bHasHeadLine)
                 {
                     IRow row = sheetAt.GetRow(0);
@@ -110,16 +110,16 @@ namespace selrotra
                         cell?.SetCellType(CellType.String);
                         list.Add(cell?.StringCellValue ?? "");
                     }
-                    num = 1;
+                    nStartRow = 1;
                 }
                 else
                 {
-                    int num5 = sheetAt.GetRow(sheetAt.FirstRowNum).LastCellNum + 1;
-                    DebugInfo.Write(string.Format("表格列数: {0}, 最后一页的序号: {1}", num5, num5), "white");
-                    num = 0;
+                    int nColumnCount = sheetAt.GetRow(sheetAt.FirstRowNum).LastCellNum + 1;
+                    DebugInfo.Write(string.Format("表格列数: {0}, 最后一页的序号: {1}", nColumnCount, nColumnCount), "white");
+                    nStartRow = 0;
                 }
-                int num2 = 0;
-                for (int i = num; i <= sheetAt.LastRowNum; i++)
+                int nRowCount = 0;
+                for (int i = nStartRow; i <= sheetAt.LastRowNum; i++)
                 {
                     IRow row2 = sheetAt.GetRow(i);
                     if (row2 != null)
@@ -132,7 +132,7 @@ namespace selrotra
                             row3[k] = cell2?.StringCellValue ?? "";
                         }
                         this.CrossPageData.OutDataTable.Rows.Add(row3);
-                        num2++;
+                        nRowCount++;
                     }
                 }
             }
